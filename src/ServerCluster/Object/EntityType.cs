@@ -1,0 +1,9 @@
+namespace PELDEBEX.ServerCluster.Object
+{
+    public enum EntityType
+    {
+        User,
+        Customer,
+        Role
+    }
+}
