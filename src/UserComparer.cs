@@ -19,16 +19,16 @@ namespace PELDEBEX.Client.Entity
 
         public int Compare(object x, object y)
         {
-            // Either argument not being exactly a UserTreeItem returns -1 without consulting
-            // SortOrder, so such entries stay first in both directions.
+            // An argument not being exactly a UserTreeItem sorts before a UserTreeItem without
+            // consulting SortOrder, so such entries stay first in both directions; two of them tie.
             if (x.GetType() != typeof(PELDEBEX.Client.Framework.Business.UserTreeItem))
             {
-                return -1;
+                return y.GetType() != typeof(PELDEBEX.Client.Framework.Business.UserTreeItem) ? 0 : -1;
             };
 
             if (y.GetType() != typeof(PELDEBEX.Client.Framework.Business.UserTreeItem))
             {
-                return -1;
+                return 1;
             };
 
             Framework.Business.UserTreeItem user1 = (Framework.Business.UserTreeItem)x;

@@ -263,7 +263,7 @@ namespace PELDEBEX.Client.Entity
                 bool ifHigherUserLevel = Shared.UserDB.IfHigherGroupLevel(Shared.UserDB.GroupFromUserId(PELDEBEX.Client.Global.Global.LoginUserId).GroupId
                     , userNode.GroupItem.GroupId);
 
-                RaiseSupportedEvent("Entity.UserList.EventKeys.UserSelected", this, new UserSelectedEventArgs(userNode.GroupItem));
+                RaiseSupportedEvent("Entity.UserList.EventKeys.UserSelected", this, new UserSelectedEventArgs(userNode.GroupItem, ifHigherUserLevel));
             }
         }
 

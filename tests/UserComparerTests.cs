@@ -22,7 +22,8 @@ namespace PELDEBEX.Client.Tests
             Assert.True(comparer.Compare(acme, zeta) < 0);
             Assert.Equal(0, comparer.Compare(user, new UserTreeItem(new UserItem { Name = "Carol", EntityType = EntityType.User }) { RoleItem = role }));
             Assert.Equal(-1, comparer.Compare(role, user));
-            Assert.Equal(-1, comparer.Compare(user, role));
+            Assert.Equal(1, comparer.Compare(user, role));
+            Assert.Equal(0, comparer.Compare(role, role));
 
             comparer.SortOrder = SortOrder.Descending;
             Assert.True(comparer.Compare(acme, user) > 0);
