@@ -1,12 +1,9 @@
 using Crownwood.DotNetMagic.Controls;
 using System;
 using System.Collections.Generic;
-using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.Windows.Forms;
-using PELDEBEX.Client.Access.Cache;
 using PELDEBEX.Client.DragDrop;
 using PELDEBEX.Client.Framework;
 using PELDEBEX.Client.Framework.Attributes;
@@ -42,18 +39,18 @@ namespace PELDEBEX.Client.Entity
         private UserComparer UserComparer { get; set; }
         
         /// <summary>
-        /// Order matters: the tree must exist before InitializeComponent2 hooks its events, and
+        /// Order matters: the tree must exist before InitializeEvents hooks its events, and
         /// RegisterHandlers lets other modules add drop types to it.
         /// </summary>
         public CtrlUserList()
         {
             InitializeComponent();
-            InitializeComponent1();
-            InitializeComponent2();
+            InitializeControls();
+            InitializeEvents();
             RegisterHandlers();
         }
 
-        private void InitializeComponent1()
+        private void InitializeControls()
         {
             SuspendLayout();
             try
@@ -93,7 +90,7 @@ namespace PELDEBEX.Client.Entity
             }
         }
         
-        private void InitializeComponent2()
+        private void InitializeEvents()
         {
             this.Load += new System.EventHandler(UserControl_Load);
             this.treeView.MouseUp += new System.Windows.Forms.MouseEventHandler(this.TreeView_MouseUp);
@@ -111,14 +108,13 @@ namespace PELDEBEX.Client.Entity
         }
 
         /// <summary>
-        /// Action callback for ModuleHandler.AddSupportedDrop. It expects x to be an
+        /// Action callback for ModuleHandler.AddSupportedDrop. It expects e to be an
         /// AddSupportedDropEventArgs; any other type throws InvalidCastException. Always returns
         /// null.
         /// </summary>
-        private System.EventArgs AddSupportedDrop(string e, object o, System.EventArgs x)
+        private System.EventArgs AddSupportedDrop(string key, object sender, System.EventArgs e)
         {
-            var args = (AddSupportedDropEventArgs)x;
-            AddSupportedDrop(args);
+            AddSupportedDrop((AddSupportedDropEventArgs)e);
             return null;
         }
 
@@ -185,13 +181,13 @@ namespace PELDEBEX.Client.Entity
             UserItem user = UserDB.CurrentUser();
             // The lookup builds a new UserTreeItem from the current user, so it finds the node by
             // item equality rather than by reference to an existing node.
-            ItemTreeNode node = (ItemTreeNode)treeView.BindItemTree.GetItem(
+            ItemTreeNode node = treeView.BindItemTree.GetItem(
                 new UserTreeItem(user));
             treeView.SelectedNode = node;
         }
         #endregion
 
-        #region CrtlUser_TreeView_MouseUp
+        #region CtrlUser_TreeView_MouseUp
         private void TreeView_MouseUp(object sender, MouseEventArgs e)
         {
             // A release over empty space finds no node and raises nothing.
@@ -362,7 +358,7 @@ namespace PELDEBEX.Client.Entity
         /// </summary>
         public void LoadItems(IEntityItem parentEntity)
         {
-            treeView.ExpandAll(); ;
+            treeView.ExpandAll();
         }
         #endregion
 
